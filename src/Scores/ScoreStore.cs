@@ -9,6 +9,9 @@ public sealed class ScoreStore
 {
     private readonly string _path;
     private List<ScoreEntry> _entries = [];
+    // Set while the file exists but could not be read, so that Save keeps it instead of
+    // overwriting the earlier scores with a partial list.
+    private bool _loadFailed;
 
     public ScoreStore(string? path = null) { _path = path ?? AppPaths.ScoresFile; Load(); }
     public int RejectedEntries { get; private set; }
@@ -17,6 +20,7 @@ public sealed class ScoreStore
     {
         _entries = [];
         RejectedEntries = 0;
+        _loadFailed = false;
         try {
             // A missing file leaves an empty list and zero rejections.
             if (!File.Exists(_path)) return;
@@ -34,11 +38,12 @@ public sealed class ScoreStore
                 if (entry == null) RejectedEntries++;
                 else _entries.Add(entry);
             }
-        } catch (Exception) { _entries = []; }
+        } catch (Exception) { _entries = []; _loadFailed = true; }
     }
 
     public void Save()
     {
+        if (_loadFailed) return;
         try {
             AppPaths.EnsureDataDirectory();
             var file = new ScoreFile {

@@ -53,4 +53,15 @@ public class ScoreStoreTests : TempDirectoryTest
 
         Assert.Equal(("Old", 42), (entry.PlayerName, entry.Points));
     }
+
+    [Fact]
+    public void UnreadableFile_IsKeptWhenAScoreIsAdded()
+    {
+        const string truncated = """{"Version":2,"Entries":["SsOhcmEgQ2lt""";
+        File.WriteAllText(ScoresPath, truncated);
+
+        new ScoreStore(ScoresPath).Add(Entry("New", 10, false));
+
+        Assert.Equal(truncated, File.ReadAllText(ScoresPath));
+    }
 }
