@@ -60,16 +60,16 @@ public static class PathFinder
 
     private static IReadOnlyList<Position> Reconstruct(Position?[] previous, int size, Position from, Position to)
     {
-        var indices = new List<Position>();
+        var path = new List<Position>();
         var cursor = to;
         while (cursor != from)
         {
-            indices.Add(cursor);
+            path.Add(cursor);
             // Only from lacks a predecessor, and the loop stops there.
             cursor = previous[cursor.Y * size + cursor.X]!.Value;
         }
-        indices.Add(from);
-        indices.Reverse();
-        return indices;
+        path.Add(from);
+        path.Reverse();
+        return path;
     }
 }
